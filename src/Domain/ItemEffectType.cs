@@ -1,0 +1,16 @@
+namespace Domain
+{
+    /// <summary>
+    /// Serialized as integers; append new effects at the end.
+    /// </summary>
+    public enum ItemEffectType
+    {
+        RestoreHunger,
+        IncreaseMoveSpeed,
+        IncreaseAttackSpeed,
+        IncreaseHeartMaxHealth,
+        RestoreHeartHealth,
+        AddHeartArmor,
+        AddHeartFence,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Model
+{
+    /// <summary>
+    /// Separate from Config.DirectionalLightRotationAxis despite matching members.
+    /// </summary>
+    public enum DirectionalLightRotationAxis
+    {
+        X,
+        Y,
+        Z,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Model
+{
+    /// <summary>
+    /// Ordered from least to most hungry.
+    /// </summary>
+    public enum HungerStage
+    {
+        Normal,
+        Hungry,
+        Starving,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Model
+{
+    /// <summary>
+    /// Read AttackPressed after Enable.
+    /// </summary>
+    public interface IPlayerCombatInput : IPlayerInput
+    {
+        bool AttackPressed { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Model
+{
+    /// <summary>
+    /// Serialized as integers; append new types at the end.
+    /// </summary>
+    public enum ItemConsumeSoundType
+    {
+        Eat,
+        Drink,
+    }
+}

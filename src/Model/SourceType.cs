@@ -1,0 +1,12 @@
+namespace Model
+{
+    /// <summary>
+    /// Unity stores the integer value, so keep member order stable.
+    /// </summary>
+    public enum SourceType
+    {
+        All,
+        Sfx,
+    }
+   
+}
