@@ -12,5 +12,6 @@ namespace Domain
         RestoreHeartHealth,
         AddHeartArmor,
         AddHeartFence,
+        Eat = RestoreHunger,
     }
 }

@@ -23,7 +23,7 @@ namespace Model
             }
 
             // Any phase other than Light counts as dark.
-            if (item.Phase == ItemPhase.Light)
+            if (item.Phase == Domain.ItemPhase.Light)
             {
                 LightResourcesUsed += amount;
             }

@@ -226,13 +226,13 @@ namespace Presentation
 
         private void PlayFightMusic(DayPhase phase)
         {
-            var soundType = phase == DayPhase.Day ? SoundType.MusicDayFight : SoundType.MusicNightFight;
+            var soundType = phase == DayPhase.Day ? SoundType.DayBackgroundFightMusic : SoundType.NightBackgroundFightMusic;
             _soundService.PlayLoop(soundType);
         }
 
         private void PlayCalmMusic(DayPhase phase)
         {
-            var soundType = phase == DayPhase.Day ? SoundType.MusicDayCalm : SoundType.MusicNightCalm;
+            var soundType = phase == DayPhase.Day ? SoundType.DayBackgroundMusic : SoundType.NightBackgroundMusic;
             _soundService.PlayLoop(soundType);
         }
 

@@ -110,8 +110,7 @@ namespace Presentation
                 case ItemEffectType.AddHeartFence:
                     return _heart.AddFence(itemPhase, intValue);
 
-                // Unknown effect types, and Eat reaching this switch, are not applied and do not
-                // consume the item.
+                // Unknown effect types are not applied and do not consume the item.
                 default:
                     return false;
             }

@@ -1,0 +1,34 @@
+using UnityEngine;
+using Axis = Config.DirectionalLightRotationAxis;
+
+namespace View
+{
+    /// <summary>
+    /// Turns the directional light one full turn per game day about the config's axis, starting
+    /// from the rotation it has in the scene.
+    /// </summary>
+    public sealed class DayNightLightingView : MonoBehaviour
+    {
+        [SerializeField] private Transform _lightTransform;
+
+        private Quaternion _startRotation;
+
+        private void Awake()
+        {
+            if (_lightTransform == null)
+                _lightTransform = transform;
+            _startRotation = _lightTransform.localRotation;
+        }
+
+        public void Render(float normalizedDay, Config.DayNightCycleConfig config)
+        {
+            Vector3 axis = config.LightRotationAxis switch
+            {
+                Axis.Y => Vector3.up,
+                Axis.Z => Vector3.forward,
+                _ => Vector3.right,
+            };
+            _lightTransform.localRotation = _startRotation * Quaternion.AngleAxis(normalizedDay * 360f, axis);
+        }
+    }
+}
