@@ -136,6 +136,5 @@ namespace UnityEngine
         public static void Log(object message) => Console.Out.WriteLine(message);
         public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
         public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogError(object message) => Console.Out.WriteLine("Error: " + message);
     }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
             : this(name, Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform))
@@ -72,7 +71,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => _components.Find(c => type.IsInstanceOfType(c) && !c._destroyed);
 
-        public T[] GetComponents<T>() => Collect<T>(false, false).ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -125,12 +123,8 @@ namespace UnityEngine
         internal virtual bool EnabledSelf => true;
 
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => _gameObject.GetComponentInParent<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => _gameObject.SendMessage(methodName, value);
 
         /// <summary>What this component shows on the printed screen, or null.</summary>
         protected internal virtual string ScreenContent() => null;

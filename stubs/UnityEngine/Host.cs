@@ -78,7 +78,8 @@ namespace UnityEngine
             root.SetActive(true);
         }
 
-        /// <summary>Destroys every scene object (DontDestroyOnLoad ones too); time back to 0, timeScale 1.</summary>
+        /// <summary>Destroys every scene object (DontDestroyOnLoad ones too); time back to 0, timeScale 1,
+        /// targetFrameRate unset.</summary>
         public static void Reset()
         {
             bool wasInFrame = InFrame;
@@ -86,6 +87,9 @@ namespace UnityEngine
             foreach (var root in SceneRoots) DestroyNow(root);
             _pendingDestroys.Clear();
             Compact();
+            // Prefabs stay usable but are no longer listed.
+            Roots.Clear();
+            Components.Clear();
             Physics.Clear();
             Time.frameCount = 0;
             Time._time = Time._fixedTime = Time._deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0f;
@@ -101,6 +105,7 @@ namespace UnityEngine
         {
             var sb = new StringBuilder();
             foreach (var root in SceneRoots) Print(root, 0, sb);
+            if (Cursor.Current != null) sb.AppendLine("Cursor: " + Cursor.Current.name);
             Console.Out.Write(sb.ToString());
         }
 
@@ -110,7 +115,7 @@ namespace UnityEngine
             var parts = new List<string>();
             foreach (var c in go._components)
             {
-                if (c is CanvasGroup g && g.alpha <= 0f) return false;
+                if (c is CanvasGroup g && g.enabled && g.alpha <= 0f) return false;
                 var text = c.EnabledSelf && !c._destroyed ? c.ScreenContent() : null;
                 if (text != null) parts.Add(text);
             }
@@ -214,12 +219,12 @@ namespace UnityEngine
                 foreach (var o in tree)
                     foreach (var c in o._components.ToArray())
                         if (c._awoken && !c._destroyed) Send(c, "OnDestroy");
+                go.transform.Siblings.Remove(go.transform);
                 foreach (var o in tree)
                 {
                     o._destroyed = true;
                     foreach (var c in o._components) c._destroyed = true;
                 }
-                go.transform.Siblings.Remove(go.transform);
             }
             else if (obj is Component c && c is not Transform)
             {

@@ -7,7 +7,7 @@ using UnityEngine.InputSystem;
 
 namespace UnityEngine
 {
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {

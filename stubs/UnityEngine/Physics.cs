@@ -66,7 +66,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public static class Physics
@@ -116,7 +115,7 @@ namespace UnityEngine
                 }
                 if (miss || enter > exit || enter < 0f || enter > maxDistance || enter >= best) continue;
                 best = enter;
-                hitInfo = new RaycastHit { collider = c, distance = enter, point = center + dir * enter };
+                hitInfo = new RaycastHit { collider = c, distance = enter };
             }
             return hitInfo.collider is not null;
         }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI (Selectable, Button, Toggle, Slider, Image) and UnityEngine's CanvasGroup and
-// RectTransformUtility, written from the calls in src/. Listener lists are not serialized, so a clone gets its own.
+// Stand-in for UnityEngine.UI (Selectable, Button, Toggle, ToggleGroup, Slider, Image) and UnityEngine's CanvasGroup and
+// RectTransformUtility, written from the calls in src/. Listeners are not copied by Instantiate, as in Unity.
 using System.Globalization;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -61,21 +61,28 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable, IPointerClickHandler
     {
-        [SerializeField] private bool _isOn;
+        private bool _isOn;
+        public ToggleGroup group;
         public UnityEvent<bool> onValueChanged { get; } = new();
 
         public bool isOn
         {
             get => _isOn;
-            set
-            {
-                if (_isOn == value) return;
-                _isOn = value;
-                onValueChanged.Invoke(value);
-            }
+            set => Set(value, true);
         }
 
-        public void SetIsOnWithoutNotify(bool value) => _isOn = value;
+        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
+
+        // In a group one active toggle stays on: turning one on turns the others off; the last one on cannot go off.
+        private void Set(bool value, bool notify)
+        {
+            if (_isOn == value) return;
+            var others = group == null ? new Toggle[0]
+                : System.Array.FindAll(FindObjectsOfType<Toggle>(), t => t != this && t.group == group);
+            _isOn = value || group != null && System.Array.TrueForAll(others, t => !t._isOn);
+            if (_isOn) foreach (var other in others) other.Set(false, notify);
+            if (notify) onValueChanged.Invoke(_isOn);
+        }
 
         public void OnPointerClick(PointerEventData eventData)
         {
@@ -85,11 +92,14 @@ namespace UnityEngine.UI
         protected internal override string ScreenContent() => _isOn ? "on" : "off";
     }
 
+    /// <summary>The scene's tab groups: one toggle of the group is on (no switching off).</summary>
+    public class ToggleGroup : MonoBehaviour { }
+
     public class Slider : Selectable
     {
         public float minValue;
         public float maxValue = 1f;
-        [SerializeField] private float _value;
+        private float _value;
         public UnityEvent<float> onValueChanged { get; } = new();
 
         public float value
@@ -113,7 +123,7 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public Color color = Color.white;
-        [SerializeField] private float _fillAmount = 1f;
+        private float _fillAmount = 1f;
 
         public float fillAmount
         {
