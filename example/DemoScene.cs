@@ -27,7 +27,7 @@ namespace Example
     {
         internal readonly List<GameObject> Roots = new();
         public SceneContext Context { get; internal set; }
-        public DiContainer Container => Context.GetComponent<ContainerProbe>().Container;
+        public DiContainer Container => Context.Container;
 
         public T Resolve<T>() => Container.Resolve<T>();
 
@@ -49,12 +49,6 @@ namespace Example
         }
     }
 
-    /// <summary>Receives the scene container like any injected MonoBehaviour, so the host can hand it to tests.</summary>
-    public sealed class ContainerProbe : MonoBehaviour
-    {
-        [Inject] public DiContainer Container;
-    }
-
     public static class DemoScene
     {
         public const int PlayerLayer = 8, ItemLayer = 9, ResourceLayer = 10, SolidLayer = 11, EnemyLayer = 12;
@@ -67,7 +61,6 @@ namespace Example
             _demo = new Demo();
             var contextObject = Go("SceneContext", null);
             var context = _demo.Context = Add<SceneContext>(contextObject);
-            Add<ContainerProbe>(contextObject);
 
             // Data assets.
             var stickL = Item("Light stick", ItemType.StickLight, ItemPhase.Light, "Wood from a sunlit tree.");
@@ -131,9 +124,9 @@ namespace Example
                 SoundType = t, AudioClip = AudioClip.Create(t.ToString()),
                 SourceType = t.ToString().EndsWith("Music") ? SourceType.All : SourceType.Sfx,
             }).ToList();
-            HungerConfig Hunger(string name) => Asset<HungerConfig>(name);
             var playerConfig = Asset<PlayerConfig>("PlayerConfig", "_dayForm", PlayerForm.Light, "_nightForm", PlayerForm.Dark,
-                "_hungerConfig", Asset<PlayerHungerConfig>("PlayerHungerConfig", "_lightHungerConfig", Hunger("LightHunger"), "_darkHungerConfig", Hunger("DarkHunger")));
+                "_hungerConfig", Asset<PlayerHungerConfig>("PlayerHungerConfig", "_lightHungerConfig", Asset<HungerConfig>("LightHunger"),
+                    "_darkHungerConfig", Asset<HungerConfig>("DarkHunger")));
 
             // Prefabs.
             var soundWorld = Go("SoundWorld", null);

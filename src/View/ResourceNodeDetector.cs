@@ -3,47 +3,12 @@ using UnityEngine;
 namespace View
 {
     /// <summary>
-    /// Finds the nearest active resource node whose collider lies within the radius around the
-    /// player; a node on cooldown has its collider off.
+    /// Finds the nearest resource node within the radius; a node on cooldown has its collider off.
     /// </summary>
-    public sealed class ResourceNodeDetector
+    public sealed class ResourceNodeDetector : NearestViewDetector<ResourceNodeView>
     {
-        private readonly Transform _player;
-        private readonly float _radius;
-        private readonly LayerMask _mask;
-        private readonly Collider[] _results = new Collider[32];
-
-        public ResourceNodeDetector(Transform player, float radius, LayerMask mask)
+        public ResourceNodeDetector(Transform player, float radius, LayerMask mask) : base(player, radius, mask)
         {
-            _player = player;
-            _radius = radius;
-            _mask = mask;
-        }
-
-        public bool TryGetNearest(out ResourceNodeView nearest)
-        {
-            nearest = null;
-            Vector3 center = _player.position;
-            float nearestDistance = float.MaxValue;
-            int count = Physics.OverlapSphereNonAlloc(center, _radius, _results, _mask, QueryTriggerInteraction.Collide);
-
-            for (int i = 0; i < count; i++)
-            {
-                var view = _results[i].GetComponentInParent<ResourceNodeView>();
-
-                if (view == null || !view.gameObject.activeInHierarchy)
-                    continue;
-
-                float distance = (view.transform.position - center).sqrMagnitude;
-
-                if (distance < nearestDistance)
-                {
-                    nearestDistance = distance;
-                    nearest = view;
-                }
-            }
-
-            return nearest != null;
         }
     }
 }

@@ -3,46 +3,12 @@ using UnityEngine;
 namespace View
 {
     /// <summary>
-    /// Finds the nearest active world item whose collider lies within the radius around the player.
+    /// Finds the nearest active world item within the pickup radius.
     /// </summary>
-    public sealed class WorldItemDetector
+    public sealed class WorldItemDetector : NearestViewDetector<WorldItemView>
     {
-        private readonly Transform _player;
-        private readonly float _radius;
-        private readonly LayerMask _mask;
-        private readonly Collider[] _results = new Collider[32];
-
-        public WorldItemDetector(Transform player, float radius, LayerMask mask)
+        public WorldItemDetector(Transform player, float radius, LayerMask mask) : base(player, radius, mask)
         {
-            _player = player;
-            _radius = radius;
-            _mask = mask;
-        }
-
-        public bool TryGetNearest(out WorldItemView nearest)
-        {
-            nearest = null;
-            Vector3 center = _player.position;
-            float nearestDistance = float.MaxValue;
-            int count = Physics.OverlapSphereNonAlloc(center, _radius, _results, _mask, QueryTriggerInteraction.Collide);
-
-            for (int i = 0; i < count; i++)
-            {
-                var view = _results[i].GetComponentInParent<WorldItemView>();
-
-                if (view == null || !view.gameObject.activeInHierarchy)
-                    continue;
-
-                float distance = (view.transform.position - center).sqrMagnitude;
-
-                if (distance < nearestDistance)
-                {
-                    nearestDistance = distance;
-                    nearest = view;
-                }
-            }
-
-            return nearest != null;
         }
     }
 }

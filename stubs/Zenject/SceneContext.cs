@@ -21,6 +21,8 @@ namespace Zenject
 
         public List<MonoInstaller> Installers { get; set; } = new List<MonoInstaller>();
 
+        public DiContainer Container => _container;
+
         public void Run()
         {
             _container.Bind<DiContainer>().FromInstance(_container);
