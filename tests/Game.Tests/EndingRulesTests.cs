@@ -27,7 +27,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AfterTheLastCycle_TheEndingComesFromResourceCounts()
+        public void AfterTheLastCycle_TheEndingComesFromResourceCounts_AndAHeartDyingLaterChangesNothing()
         {
             var (time, heart, ending, pause) = Game(cycles: 2);
             _usage.RegisterUsedResource(Item(ItemPhase.Dark), 4);
@@ -41,6 +41,10 @@ namespace Game.Tests
             Assert.False(ending.Panel(GameEndingType.Undecided).activeSelf);
             Assert.Equal("4", ending.DarkCount.text);
             Assert.True(pause.IsPaused);
+
+            heart.Damage(100);
+            Assert.True(ending.Panel(GameEndingType.DarkDominance).activeSelf);
+            Assert.False(ending.Panel(GameEndingType.HeartDestroyed).activeSelf);
         }
 
         [Fact]

@@ -120,13 +120,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnAnyFormUsable_SkipsThePhaseCheck_AndAppliesItsUseEffects()
+        public void AnAnyFormUsable_SkipsThePhaseCheck_AndAppliesItsUseEffectsOnly()
         {
-            var potion = Item(ItemPhase.Light, usable: true, effects: Effect(ItemEffectType.IncreaseMoveSpeed, 2f, 30))
+            var potion = Item(ItemPhase.Light, usable: true, effects: new[] { Effect(ItemEffectType.IncreaseMoveSpeed, 2f, 30), Eat(10f) })
                 .With("_canUseInAnyForm", true);
 
             Assert.Equal(1, Use(potion, PlayerForm.Dark));
             Assert.Equal(2f, _stats.MoveSpeedMultiplier);
+            Assert.Equal(50f, _hungerValue);
         }
     }
 }
