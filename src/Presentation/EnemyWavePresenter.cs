@@ -67,6 +67,9 @@ namespace Presentation
             // enemy.
             for (var i = _activeEnemies.Count - 1; i >= 0; i--)
             {
+                if (i >= _activeEnemies.Count)
+                    break;
+
                 var activeEnemy = _activeEnemies[i];
 
                 if (activeEnemy.View == null || activeEnemy.Model == null)
