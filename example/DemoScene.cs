@@ -231,7 +231,8 @@ namespace Example
             var enemies = Go("Enemies", world);
             var spawnPoints = new[] { -3f, 0f, 3f }.Select((x, i) => Add<EnemySpawnPointView>(Go("SpawnPoint" + i, world, P(x, 0, 12)))).ToArray();
             var sun = Go("Sun", world, P(0, 20));
-            sun.transform.rotation = Quaternion.Euler(50f, -30f, 0f);
+            sun.transform.rotation = Quaternion.Euler(-90f, -30f, 0f);
+            sun.AddComponent<Light>();
             var lighting = Add<DayNightLightingView>(sun, "_lightTransform", sun.transform);
 
             // Canvas: HUD.

@@ -4,8 +4,9 @@ using Axis = Config.DirectionalLightRotationAxis;
 namespace View
 {
     /// <summary>
-    /// Turns the directional light one full turn per game day about the config's axis, starting
-    /// from the rotation it has in the scene.
+    /// Turns the directional light one full turn per game day about the config's axis. The rotation
+    /// it has in the scene is its pose at 00:00 (normalizedDay 0): pointing straight up for the X axis,
+    /// so it shines from above from 06:00 to 18:00, straight down at noon.
     /// </summary>
     public sealed class DayNightLightingView : MonoBehaviour
     {

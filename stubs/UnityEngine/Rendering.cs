@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine's Sprite, Texture2D, SpriteRenderer, Animator and RuntimeAnimatorController and for
-// UnityEngine.Rendering's SortingGroup, written from the calls in src/. Nothing is drawn: the renderer shows itself
-// as a line of the printed screen.
+// Stand-in for UnityEngine's Sprite, Texture2D, SpriteRenderer, Light, Animator and RuntimeAnimatorController and
+// for UnityEngine.Rendering's SortingGroup, written from the calls in src/ and the example. Nothing is drawn: the
+// renderer shows itself as a line of the printed screen.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -23,6 +24,16 @@ namespace UnityEngine
 
         protected internal override string ScreenContent() =>
             sprite == null ? null : $"{sprite.name}, order {sortingOrder}, at {transform.position}";
+    }
+
+    /// <summary>A directional light; the screen shows how high it stands, from the direction it shines in.</summary>
+    public sealed class Light : Behaviour
+    {
+        protected internal override string ScreenContent()
+        {
+            int height = (int)MathF.Round(MathF.Asin(Mathf.Clamp(-transform.forward.y, -1f, 1f)) / Mathf.Deg2Rad);
+            return $"light {Math.Abs(height)}° {(height < 0 ? "below" : "above")} the horizon";
+        }
     }
 
     public class RuntimeAnimatorController : Object { }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.UI (Selectable, Button, Toggle, ToggleGroup, Slider, Image) and UnityEngine's CanvasGroup and
 // RectTransformUtility, written from the calls in src/. Listeners are not copied by Instantiate, as in Unity.
+using System;
 using System.Globalization;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -131,13 +132,16 @@ namespace UnityEngine.UI
             set => _fillAmount = Mathf.Clamp01(value);
         }
 
-        /// <summary>The sprite's name, with the fill when it is below 1; nothing when transparent.</summary>
+        /// <summary>The sprite's name, with the fill when it is below 1 and the clockwise turn of a rotated image;
+        /// nothing when transparent.</summary>
         protected internal override string ScreenContent()
         {
             if (color.a <= 0f) return null;
             string fill = _fillAmount < 1f ? "fill " + Fmt.F(_fillAmount) : null;
-            if (sprite == null) return fill;
-            return fill == null ? sprite.name : sprite.name + " " + fill;
+            string content = sprite == null ? fill : fill == null ? sprite.name : sprite.name + " " + fill;
+            Vector3 up = transform.localRotation * Vector3.up;
+            int turned = (int)MathF.Round(Mathf.Repeat(MathF.Atan2(up.x, up.y) / Mathf.Deg2Rad, 360f)) % 360;
+            return content == null || turned == 0 ? content : $"{content}, turned {turned}°";
         }
     }
 }

@@ -10,21 +10,24 @@ namespace Game.Tests
     public sealed class WorldJobTests : JobTest
     {
         [Fact]
-        public void GameTime_StandsDuringTheDialogue_ThenRunsTwelveGameMinutesASecond_TurningToNightAtSix()
+        public void GameTime_StandsDuringTheDialogue_ThenRunsTwelveGameMinutesASecond_TurningTheClockAndTheSun()
         {
-            var arrow = Demo.Find("ClockArrow").transform;
             Run("wait 5");
             Assert.Equal((6, 0), (GameTime.Hour, GameTime.Minute));
-            Near(Vector3.right, arrow.localRotation * Vector3.up);
 
             ReadDialogue(3);
             Run("wait 30");
             Assert.Equal((DayPhase.Day, 12), (GameTime.Phase, GameTime.Hour));
-            Near(new Vector3(0f, -1f, 0f), arrow.localRotation * Vector3.up);
+            var noon = Screen();
+            Assert.Contains("ClockArrow: clock_arrow, turned 180°", noon);
+            Assert.Contains("Sun: light 90° above the horizon", noon);
 
             Run("wait 30");
             Assert.Equal((DayPhase.Night, 18), (GameTime.Phase, GameTime.Hour));
             Assert.Contains("DayText: Day 1", Screen());
+            ReadDialogue(2);
+            Run("wait 10");
+            Assert.Matches("Sun: light [1-9][0-9]° below the horizon", Screen());
         }
 
         [Fact]
