@@ -39,7 +39,7 @@ namespace Example
                 case "click": Ui<IPointerClickHandler>(a[1])?.OnPointerClick(Pointer()); break;
                 case "slider":
                     var slider = Ui<Slider>(a[1]);
-                    if (slider != null && slider.interactable) slider.value = Number(a[2]);
+                    if (slider != null && slider.IsInteractable()) slider.value = Number(a[2]);
                     break;
                 case "hover": Ui<IPointerEnterHandler>(a[1])?.OnPointerEnter(Pointer()); break;
                 case "unhover": Ui<IPointerExitHandler>(a[1])?.OnPointerExit(Pointer()); break;

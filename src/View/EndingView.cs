@@ -65,7 +65,7 @@ namespace View
             _canvasGroup.alpha = 0f;
             _tween = _canvasGroup.DOFade(1f, _fadeDuration).SetUpdate(true);
 
-            _soundService?.PlayLoop(endingType switch
+            _soundService.PlayLoop(endingType switch
             {
                 GameEndingType.LightDominance => SoundType.DayWinBackgroundMusic,
                 GameEndingType.DarkDominance => SoundType.NightWinBackgroundMusic,

@@ -136,12 +136,35 @@ namespace View
             return true;
         }
 
-        internal void OnSlotBeginDrag(int index, PointerEventData eventData) => BeginDragRequested?.Invoke(index, eventData);
-        internal void OnSlotDrag(PointerEventData eventData) => DragRequested?.Invoke(eventData);
-        internal void OnSlotEndDrag(PointerEventData eventData) => EndDragRequested?.Invoke(eventData);
-        internal void OnSlotDrop(int index, PointerEventData eventData) => DropRequested?.Invoke(index, eventData);
-        internal void OnSlotPointerEntered(int index, RectTransform slotRect) => SlotPointerEntered?.Invoke(index, slotRect);
-        internal void OnSlotPointerExited() => SlotPointerExited?.Invoke();
+        internal void OnSlotBeginDrag(int index, PointerEventData eventData)
+        {
+            BeginDragRequested?.Invoke(index, eventData);
+        }
+
+        internal void OnSlotDrag(PointerEventData eventData)
+        {
+            DragRequested?.Invoke(eventData);
+        }
+
+        internal void OnSlotEndDrag(PointerEventData eventData)
+        {
+            EndDragRequested?.Invoke(eventData);
+        }
+
+        internal void OnSlotDrop(int index, PointerEventData eventData)
+        {
+            DropRequested?.Invoke(index, eventData);
+        }
+
+        internal void OnSlotPointerEntered(int index, RectTransform slotRect)
+        {
+            SlotPointerEntered?.Invoke(index, slotRect);
+        }
+
+        internal void OnSlotPointerExited()
+        {
+            SlotPointerExited?.Invoke();
+        }
 
         private void OnToggleMainClicked()
         {

@@ -36,20 +36,9 @@ namespace DG.Tweening
 
         public bool IsActive() => !Killed;
 
-        /// <summary>Kill(true) jumps to the end and calls OnComplete; Kill() just stops.</summary>
+        /// <summary>Stops the tween where it is, without OnComplete; src/ never asks to complete it.</summary>
         public void Kill(bool complete = false)
         {
-            if (Killed)
-            {
-                return;
-            }
-
-            if (complete && Goto(float.PositiveInfinity) && !Killed)
-            {
-                Finish();
-                return;
-            }
-
             Killed = true;
         }
 
@@ -66,14 +55,9 @@ namespace DG.Tweening
             }
             else if (!Killed && _elapsed >= Duration)
             {
-                Finish();
+                Killed = true;
+                Completed?.Invoke();
             }
-        }
-
-        private void Finish()
-        {
-            Killed = true;
-            Completed?.Invoke();
         }
     }
 
@@ -249,7 +233,7 @@ namespace DG.Tweening
         }
     }
 
-    public static class TweenSettingsExtensions
+    public static class TweenOptionExtensions
     {
         public static T SetEase<T>(this T tween, Ease ease) where T : Tween
         {
@@ -271,7 +255,7 @@ namespace DG.Tweening
         }
     }
 
-    public static class ShortcutExtensions
+    public static class ComponentTweenExtensions
     {
         public static Tween DOFade(this CanvasGroup target, float endValue, float duration) =>
             Add(target, () => target.alpha, a => target.alpha = a, Lerp, endValue, duration);

@@ -22,17 +22,12 @@ namespace UnityEngine
             return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object other) => other is Object o ? this == o : other is null && this == null;
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => $"{name} ({GetType().Name})";
 
         public static T Instantiate<T>(T original) where T : Object => Cloner.Instantiate(original, null, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Instantiate(original, parent, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Cloner.Instantiate(original, null, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Cloner.Instantiate(original, parent, position, rotation);
 
         /// <summary>Inside a frame the object goes at the end of it (or after t seconds); outside one, at once.</summary>
         public static void Destroy(Object obj, float t = 0f)

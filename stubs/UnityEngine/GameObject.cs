@@ -71,13 +71,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => _components.Find(c => type.IsInstanceOfType(c) && !c._destroyed);
 
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var all = Collect<T>(true, includeInactive);
-            return all.Count > 0 ? all[0] : default;
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect<T>(true, includeInactive).ToArray();
 
         public T GetComponentInParent<T>(bool includeInactive = false)

@@ -117,21 +117,18 @@ namespace UnityEngine.InputSystem
             return syntax;
         }
 
-        /// <summary>Vector2 from 2DVector composites (digital input normalized), float 1/0 from buttons; default while disabled.</summary>
+        /// <summary>The Vector2 of the 2DVector composites (digital input normalized), the one furthest from zero;
+        /// default while disabled. src/ reads only Vector2.</summary>
         public T ReadValue<T>() where T : struct
         {
-            if (!enabled) return default;
-            if (typeof(T) == typeof(Vector2))
-            {
-                Vector2 best = Vector2.zero;
+            Vector2 best = Vector2.zero;
+            if (enabled)
                 foreach (var composite in _composites)
                 {
                     Vector2 v = composite.Read();
                     if (v.sqrMagnitude > best.sqrMagnitude) best = v;
                 }
-                return (T)(object)best;
-            }
-            return (T)(object)(_controls.Exists(Controls.IsDown) ? 1f : 0f);
+            return (T)(object)best;
         }
 
         public bool WasPressedThisFrame() => enabled && _controls.Exists(Controls.PressedThisFrame);

@@ -14,15 +14,11 @@ namespace UnityEngine
         public float magnitude => MathF.Sqrt(sqrMagnitude);
         public Vector2 normalized { get { var m = magnitude; return m > 1e-5f ? this / m : zero; } }
         public static Vector2 ClampMagnitude(Vector2 v, float max) => v.sqrMagnitude > max * max ? v.normalized * max : v;
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
         public static Vector2 operator /(Vector2 a, float d) => new(a.x / d, a.y / d);
-        public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
-        public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
         public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0);
         public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
         public override int GetHashCode() => HashCode.Combine(x, y);
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
     }
 
     [Serializable]
@@ -45,25 +41,20 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
+        /// <summary>A critically damped spring, solved exactly over the frame: the value closes on the target in about
+        /// smoothTime without overshooting from rest, and velocity carries its speed from frame to frame.</summary>
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 velocity, float smoothTime)
         {
-            // Critically damped spring, per axis (the usual closed-form approximation).
-            smoothTime = Mathf.Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime, dt = Time.deltaTime, k = omega * dt;
-            float exp = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
-            Vector3 change = current - target, temp = (velocity + change * omega) * dt;
-            velocity = (velocity - temp * omega) * exp;
-            Vector3 result = target + (change + temp) * exp;
-            if (Dot(target - current, result - target) > 0) { result = target; velocity = dt > 0 ? (result - target) / dt : zero; }
-            return result;
+            float omega = 2f / Mathf.Max(0.0001f, smoothTime), dt = Time.deltaTime, decay = MathF.Exp(-omega * dt);
+            Vector3 offset = current - target, drift = (velocity + offset * omega) * dt;
+            velocity = (velocity - drift * omega) * decay;
+            return target + (offset + drift) * decay;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator /(Vector3 a, float d) => new(a.x / d, a.y / d, a.z / d);
-        public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
-        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
         public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
@@ -101,8 +92,6 @@ namespace UnityEngine
             var t = Vector3.Cross(u, v) * 2f;
             return v + t * q.w + Vector3.Cross(u, t);
         }
-
-        public override string ToString() => $"({x:0.###}, {y:0.###}, {z:0.###}, {w:0.###})";
     }
 
     public static class Mathf
@@ -125,7 +114,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white => new(1, 1, 1, 1);
-        public override string ToString() => $"RGBA({r:0.##}, {g:0.##}, {b:0.##}, {a:0.##})";
     }
 
     public struct Bounds
@@ -137,9 +125,6 @@ namespace UnityEngine
 
         public bool Intersects(Bounds o) =>
             min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
-
-        public bool Contains(Vector3 p) =>
-            p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 
         public Vector3 ClosestPoint(Vector3 p) => new(
             Mathf.Clamp(p.x, min.x, max.x), Mathf.Clamp(p.y, min.y, max.y), Mathf.Clamp(p.z, min.z, max.z));

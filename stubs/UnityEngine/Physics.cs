@@ -58,14 +58,13 @@ namespace UnityEngine
         public RigidbodyInterpolation interpolation { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
         public RigidbodyConstraints constraints { get; set; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
+        public Vector3 position => transform.position;
         public void MovePosition(Vector3 position) => transform.position = position;
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -115,7 +114,7 @@ namespace UnityEngine
                 }
                 if (miss || enter > exit || enter < 0f || enter > maxDistance || enter >= best) continue;
                 best = enter;
-                hitInfo = new RaycastHit { collider = c, distance = enter };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider is not null;
         }

@@ -33,9 +33,8 @@ namespace UnityEngine
         public Vector3 right => rotation * Vector3.right;
         public Transform root => _parent is null ? this : _parent.root;
 
-        public Transform parent { get => _parent; set => SetParent(value); }
+        public Transform parent => _parent;
 
-        public void SetParent(Transform parent) => SetParent(parent, true);
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {

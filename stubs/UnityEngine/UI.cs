@@ -38,7 +38,7 @@ namespace UnityEngine.UI
         public bool interactable = true;
 
         /// <summary>Interactable, active, enabled, and no CanvasGroup above it turned off.</summary>
-        protected bool CanBeClicked()
+        public bool IsInteractable()
         {
             if (!interactable || !enabled || !gameObject.activeInHierarchy) return false;
             for (Transform t = transform; t != null; t = t.parent)
@@ -56,7 +56,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (CanBeClicked()) onClick.Invoke();
+            if (IsInteractable()) onClick.Invoke();
         }
     }
 
@@ -87,7 +87,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (CanBeClicked()) isOn = !isOn;
+            if (IsInteractable()) isOn = !isOn;
         }
 
         protected internal override string ScreenContent() => _isOn ? "on" : "off";

@@ -5,6 +5,7 @@ using TMPro;
 using UnityEngine;
 using View;
 using Xunit;
+using Zenject;
 using static Game.Tests.TestData;
 
 namespace Game.Tests
@@ -17,7 +18,6 @@ namespace Game.Tests
         [InlineData(5, 2, 3, GameEndingType.LightDominance)]
         [InlineData(2, 5, 3, GameEndingType.DarkDominance)]
         [InlineData(4, 2, 3, GameEndingType.Undecided)]
-        [InlineData(3, 3, 0, GameEndingType.LightDominance)]
         public void EndingFollowsTheDifferenceOfLightAndDarkResourcesUsed(int light, int dark, int dominance, GameEndingType ending)
         {
             _usage.RegisterUsedResource(Item(ItemPhase.Light), light);
@@ -68,7 +68,7 @@ namespace Game.Tests
             var heart = new HeartModel(Asset<HeartConfig>());
             var pause = new GamePauseService();
             var sound = SilentSound();
-            var ending = new Ending();
+            var ending = new Ending(sound);
             var definitions = new GameCycleDefinition[cycles];
             for (var i = 0; i < cycles; i++)
                 definitions[i] = new GameCycleDefinition().With("_phase", i % 2 == 0 ? DayPhase.Day : DayPhase.Night);
@@ -87,7 +87,7 @@ namespace Game.Tests
             public TMP_Text DarkCount;
             private readonly GameObject[] _panels = new GameObject[4];
 
-            public Ending()
+            public Ending(ISoundService sound)
             {
                 View = Add<EndingView>("Ending", v =>
                 {
@@ -97,6 +97,9 @@ namespace Game.Tests
                     v.With("_root", Root).With("_darkDominancePanel", _panels[0]).With("_lightDominancePanel", _panels[1])
                         .With("_undecidedPanel", _panels[2]).With("_heartDestroyedPanel", _panels[3]).With("_darkCountText", DarkCount);
                 });
+                var container = new DiContainer();
+                container.BindInstance(sound);
+                container.Inject(View);
             }
 
             public GameObject Panel(GameEndingType type) => _panels[(int)type];

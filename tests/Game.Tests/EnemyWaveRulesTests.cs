@@ -11,12 +11,13 @@ namespace Game.Tests
     public sealed class EnemyWaveRulesTests
     {
         private readonly EnemyWavePresenter _waves;
+        private readonly HeartView _heart;
         private int _cleared;
 
         public EnemyWaveRulesTests()
         {
             Host.Reset();
-            _waves = Waves(3, SilentSound(), new GamePauseService(), out _);
+            _waves = Waves(3, SilentSound(), new GamePauseService(), out _heart);
             _waves.AllEnemiesClearedByPlayer += () => _cleared++;
         }
 
@@ -60,6 +61,19 @@ namespace Game.Tests
 
             Assert.Empty(Enemies());
             Assert.Equal(0, _cleared);
+        }
+
+        [Fact]
+        public void AHitThatEndsTheGameAndClearsTheWave_EndsTheTick()
+        {
+            _heart.transform.position = new Vector3(11f, 0f, 10f);
+            // The heart's fall brings the ending, which clears the wave under the tick.
+            _heart.EnemyDamageReceived += _ => _waves.DespawnAllEnemies();
+            _waves.StartWave(2, PlayerForm.Dark);
+
+            _waves.Tick();
+
+            Assert.Empty(Enemies());
         }
     }
 }

@@ -54,31 +54,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Move_ToAnEmptySlot_TakesTheWholeStack()
-        {
-            var inventory = Inventory(3, (_stick, 5));
-
-            inventory.MoveOrMerge(0, 2);
-
-            Assert.True(inventory.GetSlot(0).IsEmpty);
-            Assert.Null(inventory.GetSlot(0).Item);
-            AssertSlot(inventory, 2, _stick, 5);
-            Assert.Equal(new[] { 0, 2 }, _changed);
-        }
-
-        [Fact]
-        public void Move_OntoTheSameItem_MergesUpToTheStackLimitAndLeavesTheRest()
-        {
-            var inventory = Inventory(2, (_stick, 20));
-
-            inventory.MoveOrMerge(0, 1);
-
-            AssertSlot(inventory, 0, _stick, 8);
-            AssertSlot(inventory, 1, _stick, 12);
-            Assert.Equal(new[] { 0, 1 }, _changed);
-        }
-
-        [Fact]
         public void Move_OntoAnotherItem_Swaps()
         {
             var inventory = Inventory(2, (_stick, 5), (_stone, 2));

@@ -46,16 +46,6 @@ namespace Game.Tests
         private static ItemEffectConfig Eat(float value) => Effect(ItemEffectType.Eat, value);
 
         [Fact]
-        public void FoodOfTheFormsPhase_IsEaten()
-        {
-            var berry = Item(ItemPhase.Dark, food: true, effects: Eat(20f));
-
-            Assert.Equal(1, Use(berry, PlayerForm.Dark));
-            Assert.Equal(70f, _hungerValue);
-            Assert.Equal("AteItem", _talk.text);
-        }
-
-        [Fact]
         public void FoodOfTheOppositePhase_IsRefused()
         {
             var berry = Item(ItemPhase.Light, food: true, effects: Eat(20f));

@@ -112,7 +112,7 @@ namespace Game.Tests
             Assert.Equal(3, Count(Screen(), "Back: card_back"));
 
             Assert.Contains("[sound] sfx ClickCard", Run("click Card1"));
-            var title = Demo.Find("Card1").GetComponentInChildren<TMPro.TMP_Text>(true).text;
+            var title = Demo.Find("Card1").GetComponentsInChildren<TMPro.TMP_Text>(true)[0].text;
             Run("wait 0.3", "click RewardContinueButton", "wait 0.3");
             Assert.False(Pause.IsPaused);
             Assert.Matches(@"DecorPoint\d\s+Decor\w+\(Clone\): decor_", Screen());

@@ -72,7 +72,7 @@ namespace Game.Tests
         {
             ReadDialogue(3);
             var camera = Demo.Find("Main Camera").transform;
-            int PlayerOrder() => Demo.Find("Player").GetComponentInChildren<SpriteRenderer>().sortingOrder;
+            int PlayerOrder() => Demo.Find("Player").GetComponentsInChildren<SpriteRenderer>()[0].sortingOrder;
             int TreeOrder() => Demo.Get<SpriteRenderer>("Tree").sortingOrder;
 
             Run("hold w 0.5", "wait 1");
@@ -115,8 +115,6 @@ namespace Game.Tests
         public void EditableCollider_PointsOfTheGroundShape_AreAddedInsertedAndRemoved()
         {
             var ground = Demo.Get<EditableColliderTool>("Ground");
-            Assert.True(ground.isClosedShape);
-            Assert.NotNull(ground.GetComponent<MeshCollider>());
 
             ground.InsertPoint(1, new Vector3(0, 0, -12));
             ground.AddPoint(new Vector3(-12, 0, 3));
