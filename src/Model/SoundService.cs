@@ -45,7 +45,7 @@ namespace Model
 
         /// <summary>
         /// Remembered even while muted, so music can resume after sound is enabled again or a
-        /// volume changes.
+        /// volume changes. StopLoop forgets it.
         /// </summary>
         private SoundType? _lastMusic;
         public bool IsSoundEnabled { get; private set; } = true;
@@ -153,6 +153,7 @@ namespace Model
         }
         public void StopLoop()
         {
+            _lastMusic = null;
             _player.StopMusic();
         }
 

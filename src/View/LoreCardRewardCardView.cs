@@ -197,6 +197,7 @@ namespace View
 			_isVisible = true;
 
 			KillVisibilityTween();
+			KillHoverTween();
 
 			if (_canvasGroup != null)
 			{
@@ -219,7 +220,8 @@ namespace View
 				// _fadeDuration.
 				_rectTransform.localScale = _initialScale * 0.96f;
 
-				_rectTransform
+				// Tracked as the hover tween, so a hover during the show takes over the scale.
+				_hoverTween = _rectTransform
 					.DOScale(_initialScale, _fadeDuration)
 					.SetEase(_showEase)
 					.SetUpdate(true);

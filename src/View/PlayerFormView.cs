@@ -16,9 +16,8 @@ namespace View
         [SerializeField] private RuntimeAnimatorController _darkAnimatorController;
         public void Render(PlayerForm form)
         {
-            // Only one of the two objects has to be set to enter this branch, but both are then
-            // used.
-            if (_eaeLight != null || _eaeNight != null)
+            // Both objects must be set to switch them.
+            if (_eaeLight != null && _eaeNight != null)
             {
                 if (form == PlayerForm.Light)
                 {

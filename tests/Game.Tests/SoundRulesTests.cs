@@ -65,7 +65,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Volumes_AreKeptInZeroToOne_WhenChangedOrLoaded_AndPlayingMusicFollowsAtOnce()
+        public void Volumes_AreKeptInZeroToOne_WhenChangedOrLoaded_AndPlayingMusicFollowsAtOnce_UntilStopped()
         {
             var sound = NewRun();
             sound.PlayLoop(SoundType.DayBackgroundMusic);
@@ -75,6 +75,9 @@ namespace Game.Tests
             Assert.Equal(0.4f, _music.volume, 4);
             sound.ChangeMusicVolume(-1f);
             Assert.Equal(0f, _music.volume);
+            sound.StopLoop();
+            sound.ChangeMasterVolume(1f);
+            Assert.False(_music.isPlaying);
 
             PlayerPrefs.SetFloat("effect_volume", 7f);
             PlayerPrefs.Save();
