@@ -1,4 +1,6 @@
 using System;
+using Model;
+using Presentation;
 using UnityEngine;
 using View;
 using Zenject;
@@ -17,17 +19,17 @@ namespace Domain
             Container.Bind<HeartConfig>()
                 .FromInstance(_heartConfig)
                 .AsSingle();
-            Container.Bind<Model.HeartModel>()
+            Container.Bind<HeartModel>()
                 .AsSingle();
             Container.Bind<HeartView>()
                 .FromInstance(_heartView)
                 .AsSingle();
             // Enemies ask for IEnemyAttackTarget; FromResolve hands them the HeartView instance
             // bound above, so that binding must stay.
-            Container.Bind<Model.IEnemyAttackTarget>()
+            Container.Bind<IEnemyAttackTarget>()
                 .To<HeartView>()
                 .FromResolve();
-            Container.BindInterfacesTo<Presentation.HeartPresenter>()
+            Container.BindInterfacesTo<HeartPresenter>()
                 .AsSingle();
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using Domain;
 
 namespace Model
 {
@@ -10,7 +11,7 @@ namespace Model
 
         public int DarkResourcesUsed { get; private set; }
 
-        public void RegisterUsedResource(Domain.ItemDefinition item, int amount)
+        public void RegisterUsedResource(ItemDefinition item, int amount)
         {
             if (item == null)
             {
@@ -23,7 +24,7 @@ namespace Model
             }
 
             // Any phase other than Light counts as dark.
-            if (item.Phase == Domain.ItemPhase.Light)
+            if (item.Phase == ItemPhase.Light)
             {
                 LightResourcesUsed += amount;
             }

@@ -58,12 +58,12 @@ namespace Presentation
             _view.CategorySelected -= OnCategorySelected;
         }
 
-        private void OnCategorySelected(Model.CraftRecipeCategory category)
+        private void OnCategorySelected(CraftRecipeCategory category)
         {
             RenderRecipeCategory(category);
         }
 
-        private void RenderRecipeCategory(Model.CraftRecipeCategory category)
+        private void RenderRecipeCategory(CraftRecipeCategory category)
         {
             _selectedCategory = category;
             // Selection is cleared before filtering so a recipe from the previous category never
@@ -125,12 +125,12 @@ namespace Presentation
                 return;
             }
 
-            _soundService.Play(Model.SoundType.ItemCraft, ItemCraftVolume, 1f);
+            _soundService.Play(SoundType.ItemCraft, ItemCraftVolume, 1f);
 
             // OutputItem may be null. Only a weapon output triggers the mini-talk line.
             if (_selectedRecipe.OutputItem != null && _selectedRecipe.OutputItem.IsWeapon)
             {
-                _miniTalk.Show(Model.MiniTalkMessageType.WeaponCrafted);
+                _miniTalk.Show(MiniTalkMessageType.WeaponCrafted);
             }
 
             // Required and owned counts changed, so the selected recipe and all marks are redrawn.

@@ -1,5 +1,6 @@
 using System;
 using Model;
+using UnityEngine;
 using UnityEngine.EventSystems;
 using View;
 using Zenject;
@@ -140,7 +141,7 @@ namespace Presentation
             _view.HideDrag();
         }
 
-        private void OnSlotPointerEntered(int index, UnityEngine.RectTransform slotRectTransform)
+        private void OnSlotPointerEntered(int index, RectTransform slotRectTransform)
         {
             var slot = _inventory.GetSlot(index);
             // A null or empty slot hides any tooltip left over from a previous slot.

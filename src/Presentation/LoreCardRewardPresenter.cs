@@ -1,6 +1,6 @@
-using DG.Tweening;
+using System;
+using System.Collections.Generic;
 using Domain;
-using Model;
 using View;
 using Zenject;
 
@@ -11,19 +11,19 @@ namespace Presentation
     /// passes it to the callback. Null is passed when no card could be shown. Calling Play again
     /// before completion replaces the pending callback.
     /// </summary>
-    public sealed class LoreCardRewardPresenter : ILoreCardRewardPlayer, IInitializable, System.IDisposable
+    public sealed class LoreCardRewardPresenter : ILoreCardRewardPlayer, IInitializable, IDisposable
     {
         private const int CardCountToShow = 3;
 
-        private readonly View.LoreCardRewardView _view;
+        private readonly LoreCardRewardView _view;
 
-        private System.Action<Domain.LoreCardDefinition> _completed;
-        private System.Collections.Generic.List<Domain.LoreCardDefinition> _availableCards = new();
-        private System.Collections.Generic.List<Domain.LoreCardDefinition> _shownCards = new();
-        private Domain.LoreCardDefinition _selectedCard;
+        private Action<LoreCardDefinition> _completed;
+        private List<LoreCardDefinition> _availableCards = new();
+        private List<LoreCardDefinition> _shownCards = new();
+        private LoreCardDefinition _selectedCard;
         private bool _isWaitingForContinue;
 
-        public LoreCardRewardPresenter(View.LoreCardRewardView view)
+        public LoreCardRewardPresenter(LoreCardRewardView view)
         {
             _view = view;
         }
@@ -42,7 +42,7 @@ namespace Presentation
             _view.ContinueClicked -= OnContinueClicked;
         }
 
-        public void Play(System.Collections.Generic.IReadOnlyList<Domain.LoreCardDefinition> cards, System.Action<Domain.LoreCardDefinition> completed)
+        public void Play(IReadOnlyList<LoreCardDefinition> cards, Action<LoreCardDefinition> completed)
         {
             _completed = completed;
             _selectedCard = null;
@@ -91,7 +91,7 @@ namespace Presentation
             Complete(_selectedCard);
         }
 
-        private void Complete(Domain.LoreCardDefinition selectedCard)
+        private void Complete(LoreCardDefinition selectedCard)
         {
             _view.Hide();
 
@@ -108,7 +108,7 @@ namespace Presentation
             completed?.Invoke(selectedCard);
         }
 
-        private void BuildShownCards(System.Collections.Generic.IReadOnlyList<Domain.LoreCardDefinition> cards)
+        private void BuildShownCards(IReadOnlyList<LoreCardDefinition> cards)
         {
             _availableCards.Clear();
             _shownCards.Clear();
@@ -130,7 +130,7 @@ namespace Presentation
 
             // With fewer valid cards than three, all of them are shown; two valid cards means two
             // are shown.
-            var countToShow = System.Math.Min(CardCountToShow, _availableCards.Count);
+            var countToShow = Math.Min(CardCountToShow, _availableCards.Count);
 
             for (var i = 0; i < countToShow; i++)
             {
@@ -138,7 +138,7 @@ namespace Presentation
             }
         }
 
-        private void Shuffle(System.Collections.Generic.List<Domain.LoreCardDefinition> cards)
+        private void Shuffle(List<LoreCardDefinition> cards)
         {
             for (var i = 0; i < cards.Count; i++)
             {

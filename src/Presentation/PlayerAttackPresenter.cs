@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Domain;
 using Model;
 using UnityEngine;
@@ -29,8 +30,8 @@ namespace Presentation
         /// hit.
         /// </summary>
         private readonly Collider[] _results = new Collider[32];
-        private readonly System.Collections.Generic.HashSet<ICombatTarget> _hitTargets =
-            new System.Collections.Generic.HashSet<ICombatTarget>();
+        private readonly HashSet<ICombatTarget> _hitTargets =
+            new HashSet<ICombatTarget>();
 
         public PlayerAttackPresenter(
             IPlayerCombatInput input,

@@ -1,4 +1,5 @@
 using Model;
+using View;
 using Zenject;
 
 namespace Presentation
@@ -9,11 +10,11 @@ namespace Presentation
     public sealed class PlayerFormVisualPresenter : IInitializable, System.IDisposable
     {
         private readonly PlayerFormModel _formModel;
-        private readonly View.PlayerFormView _view;
+        private readonly PlayerFormView _view;
 
         public PlayerFormVisualPresenter(
             PlayerFormModel formModel,
-            View.PlayerFormView view)
+            PlayerFormView view)
         {
             _formModel = formModel;
             _view = view;

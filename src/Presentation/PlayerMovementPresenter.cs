@@ -14,18 +14,18 @@ namespace Presentation
         private readonly IPlayerMoveInput _input;
         private readonly IPlayerMovementView _view;
         private readonly PlayerConfig _config;
-        private readonly Model.PlayerHungerModel _hunger;
+        private readonly PlayerHungerModel _hunger;
         private readonly Camera _camera;
-        private readonly Model.PlayerStatsModel _stats;
-        private readonly Model.PlayerFacingModel _facing;
+        private readonly PlayerStatsModel _stats;
+        private readonly PlayerFacingModel _facing;
 
         public PlayerMovementPresenter(
             IPlayerMoveInput input,
             IPlayerMovementView view,
             PlayerConfig config,
-            Model.PlayerHungerModel hunger,
-            Model.PlayerStatsModel stats,
-            Model.PlayerFacingModel facing,
+            PlayerHungerModel hunger,
+            PlayerStatsModel stats,
+            PlayerFacingModel facing,
             Camera camera)
         {
             _input = input;

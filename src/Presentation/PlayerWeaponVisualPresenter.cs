@@ -1,4 +1,6 @@
+using Domain;
 using Model;
+using View;
 using Zenject;
 
 namespace Presentation
@@ -10,9 +12,9 @@ namespace Presentation
     {
         private readonly InventoryModel _inventory;
         private readonly QuickSlotSelectionModel _selection;
-        private readonly View.PlayerWeaponView _view;
+        private readonly PlayerWeaponView _view;
 
-        private Domain.ItemDefinition _lastRenderedItem;
+        private ItemDefinition _lastRenderedItem;
         /// <summary>
         /// -1 matches no real slot, so the first Tick after construction cannot be skipped by the
         /// cache.
@@ -22,7 +24,7 @@ namespace Presentation
         public PlayerWeaponVisualPresenter(
             InventoryModel inventory,
             QuickSlotSelectionModel selection,
-            View.PlayerWeaponView view)
+            PlayerWeaponView view)
         {
             _inventory = inventory;
             _selection = selection;
@@ -65,7 +67,7 @@ namespace Presentation
             Render(item);
         }
 
-        private void Render(Domain.ItemDefinition item)
+        private void Render(ItemDefinition item)
         {
             // Non-weapon items hide the weapon view rather than render.
             if (item == null || !item.IsWeapon)

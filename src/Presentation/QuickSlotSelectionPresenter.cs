@@ -1,4 +1,5 @@
 using Model;
+using View;
 using Zenject;
 
 namespace Presentation
@@ -12,17 +13,17 @@ namespace Presentation
         private const float SelectItemVolume = 0.8f;
 
         private readonly IPlayerInventoryInput _input;
-        private readonly Model.QuickSlotSelectionModel _selection;
+        private readonly QuickSlotSelectionModel _selection;
         private readonly InventoryModel _inventory;
-        private readonly View.InventoryPanelView _view;
+        private readonly InventoryPanelView _view;
         private readonly MiniTalkService _miniTalk;
         private readonly ISoundService _soundService;
 
         public QuickSlotSelectionPresenter(
             IPlayerInventoryInput input,
-            Model.QuickSlotSelectionModel selection,
+            QuickSlotSelectionModel selection,
             InventoryModel inventory,
-            View.InventoryPanelView view,
+            InventoryPanelView view,
             MiniTalkService miniTalk,
             ISoundService soundService)
         {

@@ -1,6 +1,7 @@
-using DG.Tweening;
+using System.Collections.Generic;
 using Domain;
 using Model;
+using UnityEngine;
 using View;
 using Zenject;
 
@@ -14,19 +15,19 @@ namespace Presentation
     {
         private const float ResourcePickUpVolume = 0.45f;
 
-        private readonly Model.ResourceNodeRegistry _registry;
-        private readonly Model.IReadOnlyGameTime _gameTime;
-        private readonly Model.InventoryModel _inventory;
-        private readonly Model.ISoundService _soundService;
+        private readonly ResourceNodeRegistry _registry;
+        private readonly IReadOnlyGameTime _gameTime;
+        private readonly InventoryModel _inventory;
+        private readonly ISoundService _soundService;
 
-        private readonly System.Collections.Generic.Dictionary<View.ResourceNodeView, Model.ResourceNodeModel> _models =
+        private readonly Dictionary<ResourceNodeView, ResourceNodeModel> _models =
             new();
 
         public ResourceHarvestPresenter(
-            Model.ResourceNodeRegistry registry,
-            Model.IReadOnlyGameTime gameTime,
-            Model.InventoryModel inventory,
-            Model.ISoundService soundService)
+            ResourceNodeRegistry registry,
+            IReadOnlyGameTime gameTime,
+            InventoryModel inventory,
+            ISoundService soundService)
         {
             _registry = registry;
             _gameTime = gameTime;
@@ -47,14 +48,14 @@ namespace Presentation
 
                 if (node.Config == null)
                 {
-                    UnityEngine.Debug.LogWarning(
+                    Debug.LogWarning(
                         "Resource node has no config: " + node.name,
                         node);
 
                     continue;
                 }
 
-                _models[node] = new Model.ResourceNodeModel(node.Config.CooldownSeconds);
+                _models[node] = new ResourceNodeModel(node.Config.CooldownSeconds);
             }
 
             // Subscribes only after the models are built, then refreshes so the previews match the
@@ -71,7 +72,7 @@ namespace Presentation
                 var model = pair.Value;
 
                 // A view is refreshed only when Tick returns true, not every frame.
-                var wasAvailable = model.Tick(UnityEngine.Time.deltaTime);
+                var wasAvailable = model.Tick(Time.deltaTime);
 
                 if (wasAvailable)
                 {
@@ -80,7 +81,7 @@ namespace Presentation
             }
         }
 
-        public bool TryHarvest(View.ResourceNodeView node)
+        public bool TryHarvest(ResourceNodeView node)
         {
             if (node == null)
             {
@@ -100,12 +101,12 @@ namespace Presentation
             var config = node.Config;
             // The day phase decides which item is yielded. RefreshView uses the same check, so the
             // preview always matches what a harvest gives.
-            var isNight = _gameTime.Phase == Model.DayPhase.Night;
+            var isNight = _gameTime.Phase == DayPhase.Night;
             var item = config.GetItem(isNight);
 
             if (item == null)
             {
-                UnityEngine.Debug.LogWarning(
+                Debug.LogWarning(
                     $"Resource node has no item for phase: {_gameTime.Phase}",
                     node);
 
@@ -118,11 +119,11 @@ namespace Presentation
             // leaves the node available.
             if (!_inventory.TryAdd(item, amount))
             {
-                UnityEngine.Debug.Log("Can't add collected resource to inventory");
+                Debug.Log("Can't add collected resource to inventory");
                 return false;
             }
 
-            _soundService.Play(Model.SoundType.ItemPickUp, ResourcePickUpVolume, 1f);
+            _soundService.Play(SoundType.ItemPickUp, ResourcePickUpVolume, 1f);
 
             model.StartCooldown();
             RefreshView(node, model);
@@ -135,7 +136,7 @@ namespace Presentation
             _gameTime.PhaseChanged -= OnPhaseChanged;
         }
 
-        private void OnPhaseChanged(Model.DayPhase phase)
+        private void OnPhaseChanged(DayPhase phase)
         {
             RefreshAllViews();
         }
@@ -148,33 +149,33 @@ namespace Presentation
             }
         }
 
-        private void RefreshView(View.ResourceNodeView node, Model.ResourceNodeModel model)
+        private void RefreshView(ResourceNodeView node, ResourceNodeModel model)
         {
             if (node == null)
             {
                 return;
             }
 
-            var isNight = _gameTime.Phase == Model.DayPhase.Night;
+            var isNight = _gameTime.Phase == DayPhase.Night;
             var item = node.Config.GetItem(isNight);
 
             node.SetItemPreview(item);
             node.SetAvailable(model.IsAvailable);
         }
 
-        private static int RollAmount(Domain.ResourceNodeConfig config)
+        private static int RollAmount(ResourceNodeConfig config)
         {
             var amount = config.BaseAmount;
 
             // Random.value lies in [0, 1]. With base 2, bonus 3 and chance 0.25, a roll gives 5
             // about one time in four and 2 otherwise.
-            if (UnityEngine.Random.value <= config.BonusChance)
+            if (Random.value <= config.BonusChance)
             {
                 amount += config.BonusAmount;
             }
 
             // A roll never yields less than 1, even with a base of 0 or a negative bonus.
-            return UnityEngine.Mathf.Max(1, amount);
+            return Mathf.Max(1, amount);
         }
     }
 }

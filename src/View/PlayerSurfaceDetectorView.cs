@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Domain;
 using Model;
 using UnityEngine;
 namespace View
@@ -7,7 +8,7 @@ namespace View
     /// <summary>
     /// Tracks whether the player is standing in water and reports each change of footstep surface.
     /// </summary>
-    public sealed class PlayerSurfaceDetectorView : MonoBehaviour, Domain.IPlayerSurfaceDetectorView
+    public sealed class PlayerSurfaceDetectorView : MonoBehaviour, IPlayerSurfaceDetectorView
     {
         public event Action<FootstepSurfaceType> SurfaceChanged;
         public FootstepSurfaceType CurrentSurface { get; private set; }
