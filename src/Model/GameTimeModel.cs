@@ -68,8 +68,8 @@ namespace Model
             var previousPhase = Phase;
             // For example, 1440 real seconds per game day gives 60 game seconds per real second,
             // so a 0.5 s frame adds 30.
-            var secondsPerGameDay = SecondsPerDay / _settings.RealSecondsPerGameDay;
-            var deltaSeconds = deltaTime * secondsPerGameDay;
+            var gameSecondsPerRealSecond = SecondsPerDay / _settings.RealSecondsPerGameDay;
+            var deltaSeconds = deltaTime * gameSecondsPerRealSecond;
             ElapsedGameSeconds += deltaSeconds;
             var nextSeconds = SecondsOfDay + deltaSeconds;
             // A long frame may cross several days. DayChanged still fires once, with the final

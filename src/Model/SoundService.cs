@@ -36,7 +36,7 @@ namespace Model
         private const float MUSIC_VOLUME_MULTIPLIER = 1f;
         private const float SFX_VOLUME_MULTIPLIER = 1f;
 
-        private readonly SoundWorld _player;
+        private readonly SoundWorld _soundWorld;
         /// <summary>
         /// Only the types in this set take the music path in Play. Any other type is played as a
         /// one-shot effect.
@@ -51,9 +51,9 @@ namespace Model
         public bool IsSoundEnabled { get; private set; } = true;
 
         [Inject]
-        public SoundService(SoundWorld player)
+        public SoundService(SoundWorld soundWorld)
         {
-            _player = player;
+            _soundWorld = soundWorld;
             _bgmTypes = new HashSet<SoundType>
             {
                 SoundType.MainMenuBackgroundMusic,
@@ -70,7 +70,7 @@ namespace Model
             // true instead of the saved value.
             LoadSettings();
             Apply();
-            // The mute state is pushed to the player again on every scene change.
+            // The mute state is pushed to the sound world again on every scene change.
             SceneManager.activeSceneChanged += OnActiveSceneChanged;
         }
 
@@ -128,14 +128,14 @@ namespace Model
                 if (!IsSoundEnabled)
                     return;
 
-                _player.PlayMusic(type, GetMusicVolume(volumeMultiplier));
+                _soundWorld.PlayMusic(type, GetMusicVolume(volumeMultiplier));
             }
             else
             {
                 if (!IsSoundEnabled)
                     return;
 
-                _player.PlaySfx(type, GetSfxVolume(volumeMultiplier), pitch);
+                _soundWorld.PlaySfx(type, GetSfxVolume(volumeMultiplier), pitch);
             }
         }
         /// <summary>
@@ -149,12 +149,12 @@ namespace Model
             if (!IsSoundEnabled)
                 return;
 
-            _player.PlayMusic(type, GetMusicVolume(1f));
+            _soundWorld.PlayMusic(type, GetMusicVolume(1f));
         }
         public void StopLoop()
         {
             _lastMusic = null;
-            _player.StopMusic();
+            _soundWorld.StopMusic();
         }
 
         private float GetMusicVolume(float volumeMultiplier)
@@ -184,7 +184,7 @@ namespace Model
 
         private void Apply()
         {
-            _player.SetMasterMute(!IsSoundEnabled);
+            _soundWorld.SetMasterMute(!IsSoundEnabled);
         }
 
         private void RestartMusicIfNeeded()
@@ -195,7 +195,7 @@ namespace Model
             if (!_lastMusic.HasValue)
                 return;
 
-            _player.PlayMusic(_lastMusic.Value, GetMusicVolume(1f));
+            _soundWorld.PlayMusic(_lastMusic.Value, GetMusicVolume(1f));
         }
 
         private void OnActiveSceneChanged(Scene oldScene, Scene newScene)

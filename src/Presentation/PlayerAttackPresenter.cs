@@ -83,8 +83,8 @@ namespace Presentation
 
             _attackView.PlayAttackAnimation();
 
-            var randomStepPitch = Random.Range(0.95f, 1.05f);
-            _soundService.Play(SoundType.CharacterAttack, CharacterAttackVolume, randomStepPitch);
+            var pitch = Random.Range(0.95f, 1.05f);
+            _soundService.Play(SoundType.CharacterAttack, CharacterAttackVolume, pitch);
 
             var resultCount = _attackView.Overlap(_facingModel.Direction, weapon, _results);
             // A target with several colliders appears several times; the set makes it take damage

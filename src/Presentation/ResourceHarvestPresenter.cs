@@ -72,9 +72,9 @@ namespace Presentation
                 var model = pair.Value;
 
                 // A view is refreshed only when Tick returns true, not every frame.
-                var wasAvailable = model.Tick(Time.deltaTime);
+                var becameAvailable = model.Tick(Time.deltaTime);
 
-                if (wasAvailable)
+                if (becameAvailable)
                 {
                     RefreshView(node, model);
                 }

@@ -23,7 +23,7 @@ namespace View
         {
             nearest = null;
             Vector3 center = _player.position;
-            float nearestDistance = float.MaxValue;
+            float nearestSqrDistance = float.MaxValue;
             int count = Physics.OverlapSphereNonAlloc(center, _radius, _results, _mask, QueryTriggerInteraction.Collide);
 
             for (int i = 0; i < count; i++)
@@ -33,11 +33,11 @@ namespace View
                 if (view == null || !view.gameObject.activeInHierarchy)
                     continue;
 
-                float distance = (view.transform.position - center).sqrMagnitude;
+                float sqrDistance = (view.transform.position - center).sqrMagnitude;
 
-                if (distance < nearestDistance)
+                if (sqrDistance < nearestSqrDistance)
                 {
-                    nearestDistance = distance;
+                    nearestSqrDistance = sqrDistance;
                     nearest = view;
                 }
             }
