@@ -4,8 +4,6 @@ namespace Model
 {
     public sealed class GameTimeModel : IGameTime, IReadOnlyGameTime
     {
-        private const float SecondsPerDay = 86400f;
-
         public event Action GameTimeChanged;
         public event Action MinuteChanged;
         public event Action<int> DayChanged;
@@ -17,12 +15,12 @@ namespace Model
         /// </summary>
         public int CompletedDays => Math.Max(0, CurrentDay - _settings.StartDay);
         public float SecondsOfDay { get; private set; }
-        public float NormalizedDay => SecondsOfDay / SecondsPerDay;
-        public int Hour => (int)(SecondsOfDay / 3600f);
+        public float NormalizedDay => SecondsOfDay / GameTimeSettings.SecondsPerDay;
+        public int Hour => (int)(SecondsOfDay / GameTimeSettings.SecondsPerHour);
         /// <summary>
         /// For example, 45000 seconds of day gives hour 12, minute 30.
         /// </summary>
-        public int Minute => (int)(SecondsOfDay / 60f) % 60;
+        public int Minute => (int)(SecondsOfDay / GameTimeSettings.SecondsPerMinute) % 60;
         /// <summary>
         /// Derived from elapsed seconds, which Reset and SetTime zero, not from the time of day.
         /// </summary>
@@ -30,7 +28,7 @@ namespace Model
 
         public float ElapsedGameSeconds { get; private set; }
 
-        private int WholeMinute => (int)(SecondsOfDay / 60f);
+        private int WholeMinute => (int)(SecondsOfDay / GameTimeSettings.SecondsPerMinute);
         private readonly GameTimeSettings _settings;
 
         public GameTimeModel(GameTimeSettings settings)
@@ -42,7 +40,7 @@ namespace Model
         public void Reset()
         {
             CurrentDay = _settings.StartDay;
-            SecondsOfDay = NormalizeDaySeconds(_settings.StartHour * 3600f);
+            SecondsOfDay = NormalizeDaySeconds(_settings.StartHour * GameTimeSettings.SecondsPerHour);
             ElapsedGameSeconds = 0f;
             ForceNotify();
         }
@@ -68,17 +66,17 @@ namespace Model
             var previousPhase = Phase;
             // For example, 1440 real seconds per game day gives 60 game seconds per real second,
             // so a 0.5 s frame adds 30.
-            var gameSecondsPerRealSecond = SecondsPerDay / _settings.RealSecondsPerGameDay;
+            var gameSecondsPerRealSecond = GameTimeSettings.SecondsPerDay / _settings.RealSecondsPerGameDay;
             var deltaSeconds = deltaTime * gameSecondsPerRealSecond;
             ElapsedGameSeconds += deltaSeconds;
             var nextSeconds = SecondsOfDay + deltaSeconds;
             // A long frame may cross several days. DayChanged still fires once, with the final
             // day.
-            var dayCount = (int)(nextSeconds / SecondsPerDay);
+            var dayCount = (int)(nextSeconds / GameTimeSettings.SecondsPerDay);
             if (dayCount > 0)
             {
                 CurrentDay += dayCount;
-                nextSeconds %= SecondsPerDay;
+                nextSeconds %= GameTimeSettings.SecondsPerDay;
             }
 
             SecondsOfDay = NormalizeDaySeconds(nextSeconds);
@@ -116,10 +114,10 @@ namespace Model
         private static float NormalizeDaySeconds(float seconds)
         {
             // Negative input wraps too: -60 becomes 86340.
-            seconds %= SecondsPerDay;
+            seconds %= GameTimeSettings.SecondsPerDay;
             if (seconds < 0f)
             {
-                seconds += SecondsPerDay;
+                seconds += GameTimeSettings.SecondsPerDay;
             }
 
             return seconds;

@@ -144,7 +144,7 @@ namespace Presentation
             if (currentSeverity < previousSeverity)
             {
                 // Hunger improved
-                _soundService.Play(SoundType.HungerUp, 2f, 1f);
+                _soundService.Play(SoundType.HungerUp, HungerUpVolume, 1f);
             }
         }
 
