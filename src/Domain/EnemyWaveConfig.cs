@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Domain
 {
-    [CreateAssetMenuAttribute(fileName = "EnemyWaveConfig", menuName = "Game/Enemy/Enemy Wave Config")]
+    [CreateAssetMenu(fileName = "EnemyWaveConfig", menuName = "Game/Enemy/Enemy Wave Config")]
     public sealed class EnemyWaveConfig : ScriptableObject
     {
         /// <summary>

@@ -103,7 +103,7 @@ namespace Presentation
             // baseline, so initial rendering makes no sound.
             if (form == PlayerForm.Light)
             {
-                if (_hasLightPreviousStage == false)
+                if (!_hasLightPreviousStage)
                 {
                     _hasLightPreviousStage = true;
                     _previousLightStage = currentStage;
@@ -115,7 +115,7 @@ namespace Presentation
                 return;
             }
 
-            if (_hasDarkPreviousStage == false)
+            if (!_hasDarkPreviousStage)
             {
                 _hasDarkPreviousStage = true;
                 _previousDarkStage = currentStage;

@@ -124,7 +124,7 @@ namespace Presentation
 
             // The item is deleted only when it was not dropped on a slot and the pointer ended
             // outside the inventory. A release inside the panel but off any slot keeps the item.
-            if (_droppedOnSlot == false && _view.IsPointerOutsideInventory(eventData.position))
+            if (!_droppedOnSlot && _view.IsPointerOutsideInventory(eventData.position))
             {
                 _soundService.Play(SoundType.ItemDelete, 1f, 1f);
                 _inventory.RemoveAt(_dragFromIndex);

@@ -44,14 +44,14 @@ namespace Presentation
 
         public void Initialize()
         {
-            ((IPlayerInput)_input).Enable();
+            _input.Enable();
         }
 
         public void Tick()
         {
             UpdateInteractionHints();
 
-            if (_input.InteractPressed == false)
+            if (!_input.InteractPressed)
                 return;
 
             if (TryPickupWorldItem())
@@ -63,7 +63,7 @@ namespace Presentation
         public void Dispose()
         {
             HideCurrentHintsImmediate();
-            ((IPlayerInput)_input).Disable();
+            _input.Disable();
         }
 
         private void UpdateInteractionHints()

@@ -193,14 +193,12 @@ namespace Presentation
 
             // Light weapons hit only Dark targets and Dark weapons only Light ones; any other
             // phase hits nothing.
-            var canDamageTarget = weaponItem.Phase switch
+            return weaponItem.Phase switch
             {
                 ItemPhase.Light => target.Form == PlayerForm.Dark,
                 ItemPhase.Dark => target.Form == PlayerForm.Light,
                 _ => false
             };
-
-            return canDamageTarget;
         }
     }
 }
