@@ -1,12 +1,5 @@
-using Model;
-using UnityEngine;
-
 namespace Config
 {
-    /// <summary>
-    /// This is Config.DirectionalLightRotationAxis, a separate type from
-    /// Model.DirectionalLightRotationAxis.
-    /// </summary>
     public enum DirectionalLightRotationAxis
     {
         X,

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Zenject;
 using Model;
-using Domain;
 using View;
 using Presentation;
 

@@ -4,7 +4,6 @@ using Zenject;
 using View;
 using Presentation;
 using Model;
-using Domain;
 
 namespace Domain
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Zenject;
-using Model;
 using View;
 using Presentation;
 

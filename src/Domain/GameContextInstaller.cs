@@ -1,6 +1,4 @@
 using UnityEngine;
-using Model;
-using Domain;
 using Zenject;
 
 namespace Domain

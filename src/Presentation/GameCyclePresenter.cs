@@ -1,7 +1,6 @@
 using System;
 using Domain;
 using Model;
-using UnityEngine;
 using View;
 using Zenject;
 

@@ -1,6 +1,5 @@
 using Model;
 using Domain;
-using UnityEngine;
 using Zenject;
 
 namespace Presentation

@@ -3,7 +3,6 @@
 // Host.SetButton / Host.SetPointer (Host.Extras.cs).
 using System;
 using System.Collections.Generic;
-using UnityEngine.InputSystem;
 
 namespace UnityEngine
 {
