@@ -1,9 +1,0 @@
-namespace Model
-{
-    public enum DirectionalLightRotationAxis
-    {
-        X,
-        Y,
-        Z,
-    }
-}
