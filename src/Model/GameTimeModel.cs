@@ -20,7 +20,7 @@ namespace Model
         /// <summary>
         /// For example, 45000 seconds of day gives hour 12, minute 30.
         /// </summary>
-        public int Minute => (int)(SecondsOfDay / GameTimeSettings.SecondsPerMinute) % 60;
+        public int Minute => WholeMinute % 60;
         /// <summary>
         /// Derived from elapsed seconds, which Reset and SetTime zero, not from the time of day.
         /// </summary>
